@@ -90,7 +90,6 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
         internal readonly List<Transform> children = new List<Transform>();
         public Transform parent { get; private set; }
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         public void SetParent(Transform value, bool worldPositionStays)

@@ -46,7 +46,6 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.frameCount++;
             clock += deltaTime;
-            Time.time = (float)clock;
             foreach (MonoBehaviour behaviour in behaviours.Where(b => b.pending).ToArray())
                 Refresh(behaviour);
             foreach (MonoBehaviour behaviour in behaviours.ToArray())
@@ -190,7 +189,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
         public static int frameCount { get; internal set; }
     }
 
@@ -246,7 +244,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single, Additive
+        Single
     }
 
     public struct Scene
@@ -265,16 +263,13 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => active;
 
         /// <summary>
-        /// Single mode destroys every root object that DontDestroyOnLoad did not keep, then builds
+        /// Destroys every root object that DontDestroyOnLoad did not keep, then builds
         /// the scene; the operation is done after the next frame.
         /// </summary>
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
-            if (mode == LoadSceneMode.Single)
-            {
-                foreach (GameObject root in GameObject.all.Where(o => o.transform.parent == null && !o.kept).ToArray())
-                    Player.Destroy(root);
-            }
+            foreach (GameObject root in GameObject.all.Where(o => o.transform.parent == null && !o.kept).ToArray())
+                Player.Destroy(root);
             active = new Scene { name = sceneName };
             scenes[sceneName]();
             return new AsyncOperation { doneAfter = Time.frameCount + 1 };
