@@ -98,8 +98,7 @@ public partial class Showroom
         tracker = Add<SmoothRotation>("Tracker", arRig.transform, Vector3.zero);
         tracker.CameraTrack = arView.transform;
         tracker.smoothVel = 5f;
-        // The AR bike stands at the rig's origin, so its local and world start positions agree.
-        arBike = Add<MotoController>("ARBike", arRig.transform, Vector3.zero);
+        arBike = Add<MotoController>("ARBike", arRig.transform, new Vector3(0f, 0f, 1f));
         arBike.cameraT = arView.transform;
         arBike.sensibiltyRoll = 180f;
         arBike.maxDeltaX = 5f;

@@ -37,6 +37,7 @@ public class GameManager : MonoBehaviour
     public MotoController Veichle;    
 
     public Mode actualMode;
+    bool switching;
     
     [Header("In Editor in modalità additiva Abilitarla")]
     public bool editorModeAdditive = false;
@@ -115,8 +116,9 @@ public class GameManager : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if (actualMode != mode)
+        if (actualMode != mode && !switching)
         {
+            switching = true;
             Debug.Log("oooo");
             if (actualMode != Mode.Orbit)
             {
@@ -196,6 +198,7 @@ public class GameManager : MonoBehaviour
         scenografia.SetActive(true);
         probe.SetActive(true);
         Veichle.resetScale();
+        switching = false;
 
     }
     IEnumerator SwitchAR(float sec)
@@ -217,6 +220,7 @@ public class GameManager : MonoBehaviour
         probe.SetActive(false);
         // Closes any open sub panel when entering AR.
         animatorUI.SetInteger("Sub", 0);
+        switching = false;
     }
 
     IEnumerator loadScene(int val, bool unload)

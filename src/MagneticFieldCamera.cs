@@ -11,6 +11,12 @@ public class MagneticFieldCamera : MonoBehaviour
         Sensor.Activate(Sensor.Type.Accelerometer, Sensor.Delay.Game);
     }
 
+    void OnDestroy()
+    {
+        Sensor.Deactivate(Sensor.Type.MagneticField);
+        Sensor.Deactivate(Sensor.Type.Accelerometer);
+    }
+
     void Update()
     {
         // Pitch stays at 90 degrees looking down; only yaw follows the filtered heading.

@@ -43,6 +43,12 @@ public class MotoController : MonoBehaviour {
         localScale = transform.localScale;
         finalScale = localScale;
     }
+
+    void OnEnable()
+    {
+        // Control starts from where the model is placed, not from an old or unset target.
+        finalPosition = transform.position;
+    }
 	
 	// Update is called once per frame
 	void Update ()
@@ -165,11 +171,11 @@ public class MotoController : MonoBehaviour {
         finalScale = localScale;
         // Resetting the targets as well stops Update from easing the model back toward its
         // pre-reset pose.
-        finalPosition = localStartPosition;
+        finalPosition = transform.position;
     }
 
     public void recenterPosition()
     {
-        finalPosition = localStartPosition;
+        finalPosition = transform.parent.TransformPoint(localStartPosition);
     }
 }

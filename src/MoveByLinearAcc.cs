@@ -13,6 +13,11 @@ public class MoveByLinearAcc : MonoBehaviour
         r = GetComponent<Rigidbody>();
     }
 
+    void OnDestroy()
+    {
+        Sensor.Deactivate(Sensor.Type.LinearAcceleration);
+    }
+
     void FixedUpdate()
     {
         // Halves the raw acceleration, e.g. 4 becomes 2; device x maps to world -x, device y to

@@ -86,7 +86,7 @@ public class ZoomCamera : MonoBehaviour
                     if (pCamera.transform.localPosition.z < ZClamp.x)
                     {
                         float newZ = pCamera.transform.localPosition.z + gesture.deltaPinch * sensibilityPinch;
-                        newZ = Mathf.Clamp(newZ, ZClamp.x, ZClamp.y);
+                        newZ = Mathf.Clamp(newZ, ZClamp.y, ZClamp.x);
 
                         pCamera.transform.localPosition = new Vector3(pCamera.transform.localPosition.x, pCamera.transform.localPosition.y, newZ);
                     }
@@ -116,7 +116,7 @@ public class ZoomCamera : MonoBehaviour
                 {
                     if (pCamera.transform.localPosition.z < ZClamp.x)
                     {
-                        var newz = Mathf.Clamp(pCamera.transform.localPosition.z + scroll, ZClamp.x, ZClamp.y);
+                        var newz = Mathf.Clamp(pCamera.transform.localPosition.z + scroll, ZClamp.y, ZClamp.x);
 
                         pCamera.transform.localPosition = new Vector3(pCamera.transform.localPosition.x, pCamera.transform.localPosition.y, newz);
                     }

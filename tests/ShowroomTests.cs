@@ -72,6 +72,10 @@ public class ShowroomTests
         Assert.True(s.manager.orbitObj[0].activeSelf && s.manager.scenografia.activeSelf);
         Assert.False(s.manager.arObj.activeSelf || s.arBike.control);
         Assert.Equal(Quaternion.identity, s.arBike.transform.localRotation);
+        s.Run("drag 100 0");
+        s.Run("press ar on");
+        s.Run("wait 1");
+        Assert.Equal(s.manager.arObj.transform.TransformPoint(Vector3.forward), s.arBike.transform.position);
     }
 
     [Fact]

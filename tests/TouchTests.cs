@@ -40,7 +40,9 @@ public class TouchTests
         s.Run("drag 540 -540");
         Assert.Equal(Quaternion.Euler(40f, 90f, 0f), point.lookAt.localRotation);
         s.Run("pinch 100");
-        Assert.Equal(-1f, point.pCamera.transform.localPosition.z);
+        Assert.Equal(-1.5f, point.pCamera.transform.localPosition.z, 0.001);
+        s.Run("pinch 100");
+        Assert.Equal(point.ZClamp.x, point.pCamera.transform.localPosition.z);
         s.Run("pinch -400");
         Assert.False(point.control);
         Assert.False(s.orbit.control);
@@ -52,21 +54,27 @@ public class TouchTests
     [Fact]
     public void TouchTurnsMovesAndScalesTheArBike()
     {
-        Showroom s = Run("webcam yes", "press ar on", "wait 0.5", "rotation 0.70710678 0 0 0.70710678");
+        Showroom s = Run("drag 300 0", "webcam yes", "press ar on", "wait 0.5", "rotation 0.70710678 0 0 0.70710678", "wait 0.5");
         Transform bike = s.arBike.transform;
+        // The scene places the bike a metre ahead of its rig, which is turned to the orbit's yaw.
+        Vector3 placed = bike.parent.TransformPoint(Vector3.forward);
+        Assert.Equal(placed, bike.position);
         s.Run("drag 100 0");
-        Assert.Equal(360f - 100f / Screen.width * s.arBike.sensibiltyRoll, bike.rotation.eulerAngles.y, 0.01);
+        Assert.Equal(bike.parent.rotation.eulerAngles.y - 100f / Screen.width * s.arBike.sensibiltyRoll, bike.rotation.eulerAngles.y, 0.01);
         s.Run("swipe2 0 100");
-        Assert.True(bike.position.z > 0.3f);
+        Assert.True(bike.position.z > placed.z + 0.3f);
         s.Run("swipe2 100 0");
-        Assert.True(bike.position.x > 0.3f);
+        Assert.True(bike.position.x > placed.x + 0.3f);
         Assert.Equal(0f, bike.position.y);
         s.Run("pinch 100");
         Assert.True(bike.localScale.x > 1.5f);
         s.Run("press recenter");
         s.Run("wait 0.5");
-        Assert.Equal(Vector3.zero, bike.position);
+        Assert.Equal(placed, bike.position);
+        s.Run("swipe2 100 0");
         s.Run("press reset");
+        s.Run("wait 0.5");
+        Assert.Equal(placed, bike.position);
         Assert.Equal(Vector3.one, bike.localScale);
         Assert.Equal(Quaternion.identity, bike.localRotation);
     }
@@ -98,6 +106,8 @@ public class TouchTests
     {
         Showroom s = Run("press point 1", "wait 1", "wheel 0.5");
         ZoomCamera point = s.points.point[1];
+        Assert.Equal(-2f, point.pCamera.transform.localPosition.z);
+        s.Run("wheel 5");
         Assert.Equal(point.ZClamp.x, point.pCamera.transform.localPosition.z);
         s.Run("wheel -3");
         Assert.Equal(point.ZClamp.y, point.pCamera.transform.localPosition.z);

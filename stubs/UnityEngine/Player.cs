@@ -123,7 +123,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Stops the scripts below the object, then forgets them.
+        /// Stops the scripts below the object, tells the woken ones that they are destroyed, then
+        /// forgets them.
         /// </summary>
         internal static void Destroy(GameObject root)
         {
@@ -134,6 +135,8 @@ namespace UnityEngine
 
         static void Forget(Transform transform)
         {
+            foreach (MonoBehaviour behaviour in behaviours.Where(b => b.gameObject == transform.gameObject && b.awoken).ToArray())
+                Send(behaviour, "OnDestroy");
             GameObject.all.Remove(transform.gameObject);
             behaviours.RemoveAll(b => b.gameObject == transform.gameObject);
             foreach (Transform child in transform.children)
