@@ -123,7 +123,7 @@ public class GameManager : MonoBehaviour
             if (actualMode != Mode.Orbit)
             {
                 animatorUI.SetBool("AR", false);
-                StartCoroutine(SwicthOrbit(.5f));
+                StartCoroutine(SwitchOrbit(.5f));
             }
             else
             {
@@ -184,7 +184,7 @@ public class GameManager : MonoBehaviour
         }
         
     }
-    IEnumerator SwicthOrbit(float sec)
+    IEnumerator SwitchOrbit(float sec)
     {
         yield return new WaitForSeconds(sec);
 

@@ -25,7 +25,7 @@ public class OrbitController : MonoBehaviour {
     public float distanceNoClamp;
     private Transform childOrbit;
     public float currentRotation;
-    private float curretnRotationZ;
+    private float currentRotationZ;
     public float clampValue;
 
     [HideInInspector]
@@ -159,13 +159,13 @@ public class OrbitController : MonoBehaviour {
 
 
             currentRotation = OrbitPoint.transform.localRotation.eulerAngles.y;
-            curretnRotationZ = OrbitPoint.transform.localRotation.eulerAngles.z;
+            currentRotationZ = OrbitPoint.transform.localRotation.eulerAngles.z;
 
             // Look-at height scales linearly with tilt, from offSetOrbitPositionMinY at 0 degrees
             // to MaxY at 90. Example: min 0, max 2, tilt 45 gives 1. It is lerped by deltaTime, so
             // it trails the tilt.
             deltax = offSetOrbitPositionMaxY - offSetOrbitPositionMinY;
-            deltax = deltax / 90 * curretnRotationZ;
+            deltax = deltax / 90 * currentRotationZ;
             deltax = Mathf.Lerp(offSetOrbitPosition.y, offSetOrbitPositionMinY + deltax, Time.deltaTime);
             offSetOrbitPosition = new Vector3(0, deltax, 0);
 
@@ -180,7 +180,7 @@ public class OrbitController : MonoBehaviour {
                 clampMax = distanceNoClamp - maxZoom;
                 clampMin = distanceFromOrbit - maxZoom;
                 clampF = (0.5f / clampMax) * clampMin;
-                clampX = (0.5f / maxOrbitVertical * curretnRotationZ);
+                clampX = (0.5f / maxOrbitVertical * currentRotationZ);
 
                 if (clampF > clampX)
                     clampValue = Mathf.Lerp(clampValue, clampF, 1 * Time.deltaTime);

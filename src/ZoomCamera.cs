@@ -37,7 +37,7 @@ public class ZoomCamera : MonoBehaviour
     public Vector2 ZClamp;
 
     private Quaternion defaultRotation;
-    private Vector3 defautlCameraPosition;
+    private Vector3 defaultCameraPosition;
     private Vector3 defaultLookAtPosition;
 
 
@@ -48,7 +48,7 @@ public class ZoomCamera : MonoBehaviour
         // be in its rest pose at start.
         uniShare = FindObjectOfType<UniShare>();
         defaultRotation = lookAt.localRotation;
-        defautlCameraPosition = pCamera.transform.localPosition;
+        defaultCameraPosition = pCamera.transform.localPosition;
         defaultLookAtPosition = lookAt.position;
 	}
 	
@@ -198,7 +198,7 @@ public class ZoomCamera : MonoBehaviour
     IEnumerator GoToPointSmooth(Quaternion finalRotation, float sec)
     {
         orbit.UpdateCamera(speedFollow * 2, speedLookAt);
-        pCamera.transform.localPosition = defautlCameraPosition; //rimetto la camera nella sua posizione di default
+        pCamera.transform.localPosition = defaultCameraPosition; //rimetto la camera nella sua posizione di default
         orbit.UpdateCamera(speedFollow * 2, speedLookAt);
 
         Debug.Log("courutins partitt");
