@@ -2,9 +2,9 @@ using UnityEngine;
 using HedgehogTeam.EasyTouch;
 
 public class MotoController : MonoBehaviour {
-    public enum nuova {Nothing, PinchIn, PinchOut, SwipeMove };
-    public nuova status;
-    public nuova status2;
+    public enum Status {Nothing, PinchIn, PinchOut, SwipeMove };
+    public Status status;
+    public Status status2;
 
     public bool control = false;
 
@@ -77,19 +77,19 @@ public class MotoController : MonoBehaviour {
         if (g.touchCount == 2)
         {
 
-            if (g.type == EasyTouch.EvtType.On_SwipeStart2Fingers && status == nuova.Nothing)
-                status = nuova.SwipeMove;
+            if (g.type == EasyTouch.EvtType.On_SwipeStart2Fingers && status == Status.Nothing)
+                status = Status.SwipeMove;
 
 
             if (g.type == EasyTouch.EvtType.On_SwipeEnd2Fingers)
             {
                 finalPosition = transform.position;
-                status = nuova.Nothing;
+                status = Status.Nothing;
             }
 
             // Scale eases toward finalScale only once a pinch has been seen. Only x is checked
             // against minSize/maxSize, and the whole vector is replaced when it is clamped.
-            if(transform.localScale != finalScale && status2 != nuova.Nothing)
+            if(transform.localScale != finalScale && status2 != Status.Nothing)
             {
                 
                 if(finalScale.x < minSize.x)
@@ -109,15 +109,15 @@ public class MotoController : MonoBehaviour {
         {
             // Dropping out of two-finger touch resets both gesture states, so the next pinch
             // starts from a clean state.
-            status = nuova.Nothing;
-            status2 = nuova.Nothing;
+            status = Status.Nothing;
+            status2 = Status.Nothing;
         }
         //pinch
         if (g.type == EasyTouch.EvtType.On_PinchIn)
         {
             // When the pinch direction flips, the target restarts from the current scale so the
             // model stops easing toward the old target.
-            if(status2 == nuova.PinchOut)
+            if(status2 == Status.PinchOut)
                 finalScale = transform.localScale;
 
 
@@ -128,13 +128,13 @@ public class MotoController : MonoBehaviour {
                 pointX = transform.localScale.x - g.deltaPinch * Time.deltaTime * sensibilityPinchZoom;
                 finalScale = new Vector3(pointX, pointX, pointX);
             }
-            status2 = nuova.PinchIn;
+            status2 = Status.PinchIn;
 
         }
 
         if (g.type == EasyTouch.EvtType.On_PinchOut)
         {
-            if (status2 == nuova.PinchIn)
+            if (status2 == Status.PinchIn)
                 finalScale = transform.localScale;
 
             if (g.deltaPinch > sensibilityToPinch)
@@ -142,11 +142,11 @@ public class MotoController : MonoBehaviour {
                 pointX = transform.localScale.x + g.deltaPinch * Time.deltaTime * sensibilityPinchZoom;
                 finalScale = new Vector3(pointX, pointX, pointX);
             }
-            status2 = nuova.PinchOut;
+            status2 = Status.PinchOut;
         }
 
         //move
-        if(status == nuova.SwipeMove)
+        if(status == Status.SwipeMove)
         {
 
             move = cameraT.forward * (g.deltaPosition.y / Screen.height) * sensibilityMove + cameraT.right * (g.deltaPosition.x / Screen.width) * sensibilityHMove;
