@@ -228,8 +228,7 @@ public class GameManager : MonoBehaviour
         string name = scenes[val];
         Debug.Log("carico questa scena"+name);
 
-        AsyncOperation _async = new AsyncOperation();
-        _async = SceneManager.LoadSceneAsync(name, LoadSceneMode.Single);
+        AsyncOperation _async = SceneManager.LoadSceneAsync(name, LoadSceneMode.Single);
         _async.allowSceneActivation = false;
         _async.allowSceneActivation = true;        
 

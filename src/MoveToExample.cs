@@ -24,7 +24,7 @@ public class MoveToExample : MonoBehaviour {
         float SlerpTime = 2f;
         while (SlerpTime > 0)
         {
-            Debug.Log(System.Convert.ToString(SlerpTime));
+            Debug.Log(SlerpTime);
             transform.position = Vector3.Slerp(transform.position, Position, Time.deltaTime * Speed);
 
             SlerpTime -= Time.deltaTime;
@@ -37,6 +37,6 @@ public class MoveToExample : MonoBehaviour {
     {
         Debug.Log("Daje");
         // Always targets the world origin, whatever the argument.
-        StartCoroutine(MoveToPosition(new Vector3(0, 0, 0)));
+        StartCoroutine(MoveToPosition(Vector3.zero));
     }
 }
