@@ -135,7 +135,7 @@ namespace UnityEngine
 
         static void Forget(Transform transform)
         {
-            foreach (MonoBehaviour behaviour in behaviours.Where(b => b.gameObject == transform.gameObject && b.awoken).ToArray())
+            foreach (MonoBehaviour behaviour in transform.gameObject.components.OfType<MonoBehaviour>().Where(b => b.awoken).ToArray())
                 Send(behaviour, "OnDestroy");
             GameObject.all.Remove(transform.gameObject);
             behaviours.RemoveAll(b => b.gameObject == transform.gameObject);
